@@ -20,9 +20,6 @@ public class DiceHandler : MonoBehaviour {
 
     void Update () {
 
-        // Resets the time scale to 1 every frame while a die exists.
-        Time.timeScale = 1.0f;
-
         // For frame times under 5 seconds the modulo changes nothing. That gives -50, 70 and -30
         // degrees per second.
         rotate_x = (Time.deltaTime % 5f) * -50;

@@ -55,12 +55,12 @@ public class AIBikeController : MonoBehaviour {
                         AIBikeMaxCounter = 5;
                     }
                     Incremented = true;
-                    loggedValue = transform.position.z;
+                    loggedValue = playerBike.transform.position.z;
                 }
             }
 
-            // Re-arms the raise once this object is more than 1 unit past the logged z.
-            if ((transform.position.z - loggedValue) > 1)
+            // Re-arms the raise once the player is more than 1 unit past the logged z.
+            if ((playerBike.transform.position.z - loggedValue) > 1)
             {
                 Incremented = false;
             }

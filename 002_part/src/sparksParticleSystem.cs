@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class SparksParticleSystem : MonoBehaviour {
 
-    private ParticleSystem particleSystem;
     private bool carStrike;
     private float timer;
 

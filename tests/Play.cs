@@ -4,9 +4,26 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Host-side helpers: frames, clicks and reads of the GUI record.
+// Each test starts on an empty scene with nothing saved.
+public abstract class Fresh
+{
+    protected Fresh()
+    {
+        Host.Reset();
+        PlayerPrefs.DeleteAll();
+        Random.InitState(7);
+        GameManager.selected_bike = "HayabusaBike";
+        GameManager.activeLevelIndex = 0;
+        GameManager.raceModesType = null;
+    }
+}
+
+// Host-side helpers: frames, clicks, reads of the GUI record, and a career race scene.
 static class Play
 {
+    // Frames until the bikes' Update sees the countdown over: it ends in the GUI of the frame past 4 s.
+    public const int Countdown = 4 * 60 + 2;
+
     public static void Frames(int count, float seconds = 1f / 60f)
     {
         for (int i = 0; i < count; i++) Host.Frame(seconds);
@@ -15,7 +32,9 @@ static class Play
     public static GUI.Drawn Find(string kind, string content) =>
         GUI.drawn.FirstOrDefault(d => d.kind == kind && ((d.text ?? "").Contains(content) || d.image == content));
 
-    public static string Texts() => string.Join("|", GUI.drawn.Select(d => d.text));
+    public static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, $"{expected} != {actual}");
+
+    public static Rect Throttle => new Rect(0.87f * Screen.width, 0.75f * Screen.height, 0.12f * Screen.width, 0.12f * Screen.width);
 
     // Holds button 0 on what was drawn for one frame, then lets go.
     public static void Click(GUI.Drawn drawn)
@@ -25,11 +44,35 @@ static class Play
         Input.Release();
     }
 
-    // A single race, played until the countdown has ended; returns the player's bike.
+    public static T Add<T>(string name = "Object") where T : Component => new GameObject(name).AddComponent<T>();
+
+    public static GameObject Player() => GameObject.FindGameObjectWithTag("player_bike");
+
+    // A single race, played until the countdown has ended.
     public static GameObject SingleRace()
     {
         SingleRaceScene.Build();
-        Frames(4 * 60 + 1);
-        return GameObject.FindGameObjectWithTag("player_bike");
+        Frames(Countdown);
+        return Player();
+    }
+
+    // A career race on "Superior": two maps, four grid points, four waypoints; the bike is not started yet.
+    public static SmoothFollow Career(string mode)
+    {
+        GameManager.raceType = "career";
+        GameManager.raceModesType = mode;
+        Application.LoadLevel("Superior");
+        var follow = Add<SmoothFollow>("Main Camera");
+        follow.gameObject.AddComponent<Camera>();
+        follow.gameObject.AddComponent<AudioSource>();
+        follow.player_bikes = follow.AIBikes = new[] { "HayabusaBike", "HarleyVRodDef", "HarleyVRodRed", "HayabusaBikeBlue" }.Select(SingleRaceScene.Bike).ToArray();
+        follow.Levels = new[] { new GameObject("Map1"), new GameObject("Map2") };
+        new GameObject("start");
+        for (int i = 0; i < 4; i++) new GameObject(i.ToString()).transform.position = new Vector3(2 * i + 2, 0, -5);
+        new GameObject("FuelPoint");
+        var waypoints = new GameObject("WayPoints");
+        for (int i = 1; i <= 4; i++) SingleRaceScene.Child(waypoints, "WayPoint_" + i, new Vector3(100 * i, 0, 300 * i));
+        Add<GUIController>("GUI");
+        return follow;
     }
 }

@@ -66,6 +66,8 @@ namespace UnityEngine
 		// Destroyed at the frame's end, or that many seconds of game time later.
 		public static void Destroy(Object obj, float t = 0f) => Host.destroys.Add((obj, Time.time + t));
 
+		public static T[] FindObjectsOfType<T>() where T : Object => GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
+
 		internal virtual void Kill() => destroyed = true;
 	}
 
@@ -204,6 +206,7 @@ namespace UnityEngine
 		public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
 		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 		public void LookAt(Transform target) => LookAt(target.position);
+		public Transform Find(string name) => children.FirstOrDefault(c => c.name == name);
 
 		public void LookAt(Vector3 worldPosition)
 		{

@@ -9,11 +9,10 @@ public class AIBike_Script : MonoBehaviour
     public WheelCollider FrontWheel;
     public WheelCollider BackWheel;
     public float EngineTorque = 380.0f;
-    public float steerSensitivity = 15f;
+    float steerSensitivity = 15f;
 
     Transform[] waypoints;
     public int currentWaypoint;
-    public Vector3 RelativeWaypointPosition;
 
     public virtual void Start()
     {
@@ -55,7 +54,7 @@ public class AIBike_Script : MonoBehaviour
         if (RelativeTo(currentWaypoint).magnitude < 100 && currentWaypoint < waypoints.Length - 1)
             currentWaypoint += 1;
 
-        RelativeWaypointPosition = RelativeTo(currentWaypoint);
+        Vector3 RelativeWaypointPosition = RelativeTo(currentWaypoint);
         FrontWheel.steerAngle = steerSensitivity * RelativeWaypointPosition.x / RelativeWaypointPosition.magnitude;
 
         BackWheel.brakeTorque = 0;

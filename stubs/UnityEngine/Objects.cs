@@ -94,14 +94,13 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-		// As Unity's serializer leaves them, public GUIStyle fields and arrays are never null.
+		// As Unity's serializer leaves them, public GUIStyle fields are never null.
 		public Component AddComponent(Type type)
 		{
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject_ = this;
-			foreach (var f in type.GetFields())
-				if (f.GetValue(c) == null && f.FieldType == typeof(GUIStyle)) f.SetValue(c, new GUIStyle());
-				else if (f.GetValue(c) == null && f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+			foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+				if (f.FieldType == typeof(GUIStyle) && f.GetValue(c) == null) f.SetValue(c, new GUIStyle());
 			components.Add(c);
 			return c;
 		}

@@ -54,8 +54,8 @@ public class AIBike_Script : MonoBehaviour
         if (RelativeTo(currentWaypoint).magnitude < 100 && currentWaypoint < waypoints.Length - 1)
             currentWaypoint += 1;
 
-        Vector3 RelativeWaypointPosition = RelativeTo(currentWaypoint);
-        FrontWheel.steerAngle = steerSensitivity * RelativeWaypointPosition.x / RelativeWaypointPosition.magnitude;
+        Vector3 relative = RelativeTo(currentWaypoint);
+        FrontWheel.steerAngle = steerSensitivity * relative.x / relative.magnitude;
 
         BackWheel.brakeTorque = 0;
         FrontWheel.brakeTorque = 0;

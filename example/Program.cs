@@ -14,7 +14,7 @@ public static class Program
 
         for (int frame = 1; frame <= 15 * 60; frame++)
         {
-            Host.Press(new Rect(0.87f * Screen.width, 0.75f * Screen.height, 0.12f * Screen.width, 0.12f * Screen.width));
+            Host.Press(SingleRaceScene.Throttle);
             Host.Frame();
             bike = bike ? bike : GameObject.FindGameObjectWithTag(GameManager.race_bike_tag);
             if (!SmoothFollow.countDown && bike.GetComponent<Rigidbody>().velocity == Vector3.zero)

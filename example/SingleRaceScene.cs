@@ -7,6 +7,9 @@ public static class SingleRaceScene
 {
     static readonly HashSet<GameObject> touched = new HashSet<GameObject>();
 
+    // Where PlayerBike_Script draws its throttle, in GUI space.
+    public static Rect Throttle => new Rect(0.87f * Screen.width, 0.75f * Screen.height, 0.12f * Screen.width, 0.12f * Screen.width);
+
     // Loads "SingleRace" as the race-type menu leaves it, and returns the camera's SmoothFollow.
     public static SmoothFollow Build()
     {

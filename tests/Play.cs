@@ -34,8 +34,6 @@ static class Play
 
     public static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, $"{expected} != {actual}");
 
-    public static Rect Throttle => new Rect(0.87f * Screen.width, 0.75f * Screen.height, 0.12f * Screen.width, 0.12f * Screen.width);
-
     // Holds button 0 on what was drawn for one frame, then lets go.
     public static void Click(GUI.Drawn drawn)
     {

@@ -50,7 +50,7 @@ public class RaceTests : Fresh
         Play.Frames(Play.Countdown - 60);
         Assert.Equal(0, bike.BackWheel.brakeTorque);
         Assert.Equal(380 / 4.31f, bike.BackWheel.motorTorque, 3);
-        Host.Press(Play.Throttle);
+        Host.Press(SingleRaceScene.Throttle);
         Play.Frames(2);
         Assert.Equal(380 / 4.31f * 2.5f, bike.BackWheel.motorTorque, 3);
         Assert.True(bike.transform.Find("TrailRenderer").gameObject.activeSelf);
@@ -77,7 +77,7 @@ public class RaceTests : Fresh
     static float Torque(PlayerBike_Script bike, float kph, bool throttle)
     {
         bike.rigidbody.velocity = new Vector3(0, 0, kph / 3.6f);
-        if (throttle) Host.Press(Play.Throttle);
+        if (throttle) Host.Press(SingleRaceScene.Throttle);
         else Input.Release();
         Play.Frames(2);
         return bike.BackWheel.motorTorque;

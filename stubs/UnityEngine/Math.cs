@@ -20,9 +20,8 @@ namespace UnityEngine
 
 		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
 		{
-			Vector2 d = target - current;
-			float m = d.magnitude;
-			return m <= maxDistanceDelta || m == 0 ? target : current + d * (maxDistanceDelta / m);
+			Vector3 v = Vector3.MoveTowards(new Vector3(current.x, current.y, 0), new Vector3(target.x, target.y, 0), maxDistanceDelta);
+			return new Vector2(v.x, v.y);
 		}
 	}
 

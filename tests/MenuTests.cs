@@ -33,6 +33,7 @@ public class MenuTests : Fresh
     [Fact]
     public void LevelsMapPagesThroughTwentyLevelsAndLoadsTheGameOrTheMainMenu()
     {
+        PlayerPrefs.SetInt("Level", 2);
         LevelsMenu();
         Assert.Equal(Enumerable.Range(1, 12).Select(n => "" + n), Labels());
         Play.Click(Play.Find("button", "n-off"));
@@ -41,8 +42,12 @@ public class MenuTests : Fresh
         Play.Click(Play.Find("button", "b-off"));
         Play.Frames(1);
         Assert.Equal(12, Labels().Length);
-        Play.Click(Play.Find("button", "unlocked-off"));
+        var tiles = GUI.drawn.Where(d => d.image == "unlocked-off").ToArray();
+        Play.Click(tiles[2]);
+        Assert.Equal("", Application.loadedLevelName);
+        Play.Click(tiles[1]);
         Assert.Equal("GamePlay", Application.loadedLevelName);
+        Assert.Equal(1, GameManager.activeLevelIndex);
         Play.Frames(1);
         Assert.NotNull(Play.Find("texture", "loading"));
         Play.Click(Play.Find("button", "back-off"));

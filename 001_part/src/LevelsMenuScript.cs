@@ -142,10 +142,11 @@ public class LevelsMenuScript : MonoBehaviour
 		Rect position = new Rect(0f, 0f, 0.16f * w, 0.2f * h);
 		int itemWidth = (int)position.width;
 		int itemHeight = (int)position.height;
-		if (GUI.Button(position, string.Empty, backgroundTexture))
+		if (GUI.Button(position, string.Empty, backgroundTexture) && PlayerPrefs.GetInt("Level", 1) >= level)
 		{
 			isLoadingLevel = true;
 			print(level);
+			GameManager.activeLevelIndex = level - 1;
 			Application.LoadLevel("GamePlay");
 		}
 		GUI.Label(new Rect((float)itemWidth * 0.5f - 0.4f * (float)itemWidth * 0.5f, (float)itemHeight * 0.45f, 0.4f * (float)itemWidth, 0.4f * (float)itemHeight), string.Empty + level, labels);

@@ -16,7 +16,7 @@ public class PlayerBike_Script : MonoBehaviour
     public float steerSensitivity;
     public WheelHit wheelHitPoint;
     public GameObject skidMark;
-    public int TiltRatio = (int)0.00001f;
+    public float TiltRatio = 0.00001f;
     public GameObject Rider;
     float EngineRPM = 0.0f;
     float steerSpeed = 10f;

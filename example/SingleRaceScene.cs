@@ -18,7 +18,7 @@ public static class SingleRaceScene
         GameManager.raceType = "single";
         Application.LoadLevel("SingleRace");
 
-        var camera = new GameObject("Main Camera");
+        var camera = new GameObject("Main Camera") { tag = "MainCamera" };
         camera.AddComponent<Camera>();
         camera.AddComponent<AudioSource>();
         var follow = camera.AddComponent<SmoothFollow>();

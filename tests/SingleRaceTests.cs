@@ -29,12 +29,12 @@ public class SingleRaceTests : Fresh
         Play.Frames(2);
         Assert.Equal(0, Time.timeScale);
         Assert.Null(Play.Find("label", "kph"));
-        Assert.True(GameManager.gameStopped && bike.GetComponent<AudioSource>().mute && Camera.current.audio.mute);
+        Assert.True(GameManager.gameStopped && bike.GetComponent<AudioSource>().mute && Camera.main.audio.mute);
         Play.Click(Play.Find("button", "Resume"));
         Play.Frames(2);
         Assert.Equal(1, Time.timeScale);
         Assert.NotNull(Play.Find("label", "kph"));
-        Assert.False(GameManager.gameStopped || bike.GetComponent<AudioSource>().mute || Camera.current.audio.mute);
+        Assert.False(GameManager.gameStopped || bike.GetComponent<AudioSource>().mute || Camera.main.audio.mute);
     }
 
     [Fact]
@@ -78,7 +78,7 @@ public class SingleRaceTests : Fresh
     public void PickupSoundsAndDucksEngineAndMusicUntilTheyComeBack()
     {
         var bike = Play.SingleRace();
-        var music = Camera.current.audio;
+        var music = Camera.main.audio;
         bike.SendMessage("OnTriggerEnter", GameObject.FindGameObjectWithTag("coins").GetComponent<Collider>());
         Assert.True(GameManager.coinPicked);
         Assert.Equal(0.5f, bike.GetComponent<AudioSource>().volume);
@@ -156,9 +156,14 @@ public class SingleRaceTests : Fresh
         Assert.Equal(1, GameManager.bikesOvertaken);
         Play.Frames(2);
         var next = GameObject.FindGameObjectWithTag("ai_bike");
-        SingleRaceScene.Collide(next, new GameObject("car") { tag = "ai_car" });
+        var car = new GameObject("car") { tag = "ai_car" };
+        SingleRaceScene.Collide(next, car);
         Play.Frames(1);
         Assert.False(next);
+        int rivals = AIBikeController.AIBikeCounter;
+        SingleRaceScene.Collide(bike, car);
+        Play.Frames(1);
+        Assert.True(bike && AIBikeController.AIBikeCounter == rivals);
     }
 
     [Fact]
@@ -169,7 +174,10 @@ public class SingleRaceTests : Fresh
         Vector3 start = coin.transform.position;
         coin.SendMessage("OnTriggerEnter", bike.GetComponent<Collider>());
         Assert.Equal(1, GameManager.level_specific_coins_collected);
-        Play.Frames(3);
+        Play.Frames(1);
+        coin.GetComponent<AudioSource>().lastOneShot = null;
+        Play.Frames(2);
+        Assert.Null(coin.GetComponent<AudioSource>().lastOneShot);
         Assert.Equal(5, Vector3.Distance(start, coin.transform.position), 3);
         Assert.True(coin.transform.position.y > start.y && coin.transform.position.z < start.z);
         Assert.NotNull(Play.Find("label", "+10<"));

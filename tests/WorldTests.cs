@@ -114,7 +114,8 @@ public class WorldTests : Fresh
         var look = Play.Add<LookAtBehaviour>();
         look.Target = new GameObject("target").transform;
         look.Target.position = new Vector3(10, 0, 10);
-        Play.Add<Camera>("camera").transform.position = new Vector3(-5, 50, 0);
+        Play.Add<Camera>("camera").tag = "MainCamera";
+        Camera.main.transform.position = new Vector3(-5, 50, 0);
         var face = Play.Add<LookAtCameraBehaviour>();
         face.transform.position = new Vector3(0, 2, 0);
         Play.Frames(1);

@@ -102,7 +102,7 @@ public class AIBikeController : MonoBehaviour {
             // Spawning waits until the player bike is found.
             playerBike = GameObject.FindGameObjectWithTag(GameManager.race_bike_tag);
 
-            Component playerBikeBehaviour = playerBike.GetComponent<Component>();
+            Component playerBikeBehaviour = playerBike ? playerBike.GetComponent<Component>() : null;
 
             if (playerBikeBehaviour)
             {

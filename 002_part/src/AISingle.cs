@@ -71,7 +71,7 @@ public class AISingle : MonoBehaviour {
 
     void OnCollisionEnter(Collision other)
     {
-     if(other.gameObject.tag == "ai_car" && Application.loadedLevelName.Equals("SingleRace"))
+     if(enabled && other.gameObject.tag == "ai_car" && Application.loadedLevelName.Equals("SingleRace"))
      {
          Destroy(transform.gameObject);
          AIBikeController.AIBikeCounter--;

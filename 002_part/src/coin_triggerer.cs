@@ -43,7 +43,6 @@ public class coin_triggerer : MonoBehaviour {
 
         if (collision_detected)
         {
-            audio.PlayOneShot(coinPickedSound);
             transform.position = Vector3.MoveTowards(transform.position, cointTargetPos, coinSpeed * Time.deltaTime);
         }
     }
@@ -60,6 +59,7 @@ public class coin_triggerer : MonoBehaviour {
             audio.loop = true;
             audio.clip = coinPickedSound;
             audio.Play();
+            audio.PlayOneShot(coinPickedSound);
             // The half-second delay leaves time for the fly-off and the label.
             Destroy(transform.gameObject, 0.50f);
         }

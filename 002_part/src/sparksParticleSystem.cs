@@ -19,13 +19,13 @@ public class SparksParticleSystem : MonoBehaviour {
         {
             timer = 0;
             carStrike = false;
+            particleSystem.Stop();
         }
         if (carStrike)
         {
             particleSystem.Play(true);
             gameObject.particleEmitter.emit = true;
             timer += Time.deltaTime;
-            particleSystem.Stop();
         }
     }
 

@@ -43,7 +43,7 @@ public class trackController : MonoBehaviour {
             playerBike = GameObject.FindGameObjectWithTag(GameManager.race_bike_tag);
         }
 
-        Component playerBikeBehaviour = playerBike.GetComponent<Component>();
+        Component playerBikeBehaviour = playerBike ? playerBike.GetComponent<Component>() : null;
 
         if (playerBikeBehaviour)
         {

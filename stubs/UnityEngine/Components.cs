@@ -133,6 +133,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public static Camera current => GameObject.scene.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled);
+		// The first enabled camera tagged "MainCamera".
+		public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled);
 	}
 }

@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang;
-using UnityScript.Lang;
 using UnityEngine;
 
 [Serializable]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 [Serializable]
@@ -14,10 +15,6 @@ public class LevelAnimation : MonoBehaviour
 
 	private float currentFrame;
 
-	public LevelAnimation()
-	{
-	}
-
 	public virtual void Start()
 	{
 		currentFrame = 0f;
@@ -25,7 +22,7 @@ public class LevelAnimation : MonoBehaviour
 		StartCoroutine(Animate());
 	}
 
-	public virtual global::System.Collections.IEnumerator Animate()
+	public virtual IEnumerator Animate()
 	{
 		bool stop = false;
 		if (!(currentFrame < frames.Length))
@@ -44,16 +41,12 @@ public class LevelAnimation : MonoBehaviour
 		{
 			yield break;
 		}
-		((Component)this).renderer.material.mainTexture = frames[(int)currentFrame];
+		renderer.material.mainTexture = frames[(int)currentFrame];
 		currentFrame += 1f;
 		StartCoroutine("Animate");
 	}
 
 	public virtual void Update()
-	{
-	}
-
-	public virtual void Main()
 	{
 	}
 }

@@ -22,10 +22,6 @@ public class LevelSelection : MonoBehaviour
 
 	public Rect menuPos;
 
-	public LevelSelection()
-	{
-	}
-
 	public virtual void Start()
 	{
 		levelFrame = (Texture2D)Resources.Load("level_frame");
@@ -35,8 +31,8 @@ public class LevelSelection : MonoBehaviour
 		unlockStyle.hover.background = (Texture2D)Resources.Load("unlocked-on");
 		unlockStyle.active.background = (Texture2D)Resources.Load("unlocked-on");
 		locked.normal.background = (Texture2D)Resources.Load("locked");
-		backgroundScreenPos = new Rect(0f, 0f, (float)Screen.width, (float)Screen.height);
-		menuPos = new Rect(0.03f * (float)Screen.width, 0.015f * (float)Screen.height, 0.95f * (float)Screen.width, Screen.height);
+		backgroundScreenPos = new Rect(0f, 0f, Screen.width, Screen.height);
+		menuPos = new Rect(0.03f * Screen.width, 0.015f * Screen.height, 0.95f * Screen.width, Screen.height);
 		levelFramePos = new Rect(0f, 0f, menuPos.width, 0.58f * menuPos.width);
 		levelslogoPos = new Rect(0.4f * menuPos.width, 0.92f * menuPos.height, 0.18f * menuPos.width, 0.04f * menuPos.width);
 	}
@@ -77,7 +73,7 @@ public class LevelSelection : MonoBehaviour
 	public virtual void drawLevel(int level, float x, float y)
 	{
 		Rect position = new Rect(x * menuPos.width, y * menuPos.height, 0.1f * menuPos.width, 0.08f * menuPos.width);
-		bool isLocked = default(bool);
+		bool isLocked;
 		if (PlayerPrefs.GetInt("Level", 1) >= level)
 		{
 			isLocked = false;
@@ -96,9 +92,5 @@ public class LevelSelection : MonoBehaviour
 		else if (GUI.Button(position, string.Empty, locked))
 		{
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 [Serializable]
@@ -81,7 +82,7 @@ public class LevelsMenuScript : MonoBehaviour
 		labels.fontSize = GetFontSize(15);
 		labels.alignment = TextAnchor.MiddleCenter;
 		labels.font = (Font)Resources.Load("28 Days Later_0");
-		menuPos = new Rect(0.03f * (float)Screen.width, 0.015f * (float)Screen.height, 0.95f * (float)Screen.width, Screen.height);
+		menuPos = new Rect(0.03f * Screen.width, 0.015f * Screen.height, 0.95f * Screen.width, Screen.height);
 		levelFramePos = new Rect(0f, 0.05f * menuPos.height, menuPos.width, 0.54f * menuPos.width);
 		levelslogoPos = new Rect(0.4f * menuPos.width, 0.92f * menuPos.height, 0.18f * menuPos.width, 0.04f * menuPos.width);
 		Screen.orientation = ScreenOrientation.Landscape;
@@ -91,12 +92,12 @@ public class LevelsMenuScript : MonoBehaviour
 
 	public virtual void MapMenu()
 	{
-		gui_Texture.pixelInset = new Rect(0f, 0f, (float)Screen.width, (float)Screen.height);
-		if (GUI.Button(new Rect(0.077f * (float)Screen.width, 0.78f * (float)Screen.height, 0.08f * (float)Screen.width, 0.08f * (float)Screen.width), string.Empty, NextStyle))
+		gui_Texture.pixelInset = new Rect(0f, 0f, Screen.width, Screen.height);
+		if (GUI.Button(new Rect(0.077f * Screen.width, 0.78f * Screen.height, 0.08f * Screen.width, 0.08f * Screen.width), string.Empty, NextStyle))
 		{
 			Page = 1;
 		}
-		if (GUI.Button(new Rect(0.87f * (float)Screen.width, 0.78f * (float)Screen.height, 0.08f * (float)Screen.width, 0.08f * (float)Screen.width), string.Empty, BackStyle))
+		if (GUI.Button(new Rect(0.87f * Screen.width, 0.78f * Screen.height, 0.08f * Screen.width, 0.08f * Screen.width), string.Empty, BackStyle))
 		{
 			Page = 2;
 		}
@@ -147,35 +148,35 @@ public class LevelsMenuScript : MonoBehaviour
 			GameManager.activeLevelIndex = level - 1;
 			Application.LoadLevel("GamePlay");
 		}
-		GUI.Label(new Rect((float)itemWidth * 0.5f - 0.4f * (float)itemWidth * 0.5f, (float)itemHeight * 0.45f, 0.4f * (float)itemWidth, 0.4f * (float)itemHeight), string.Empty + level, labels);
+		GUI.Label(new Rect(itemWidth * 0.5f - 0.4f * itemWidth * 0.5f, itemHeight * 0.45f, 0.4f * itemWidth, 0.4f * itemHeight), string.Empty + level, labels);
 		if (levelScore >= 50)
 		{
-			GUI.DrawTexture(new Rect(0.07f * (float)itemWidth, 0.19f * (float)itemHeight, 0.3f * (float)itemWidth, 0.3f * (float)itemHeight), StarActiveTexture);
-			GUI.DrawTexture(new Rect(0.37f * (float)itemWidth, 0.23f * (float)itemHeight, 0.3f * (float)itemWidth, 0.3f * (float)itemHeight), StarActiveTexture);
-			GUI.DrawTexture(new Rect(0.65f * (float)itemWidth, 0.19f * (float)itemHeight, 0.3f * (float)itemWidth, 0.3f * (float)itemHeight), StarActiveTexture);
+			GUI.DrawTexture(new Rect(0.07f * itemWidth, 0.19f * itemHeight, 0.3f * itemWidth, 0.3f * itemHeight), StarActiveTexture);
+			GUI.DrawTexture(new Rect(0.37f * itemWidth, 0.23f * itemHeight, 0.3f * itemWidth, 0.3f * itemHeight), StarActiveTexture);
+			GUI.DrawTexture(new Rect(0.65f * itemWidth, 0.19f * itemHeight, 0.3f * itemWidth, 0.3f * itemHeight), StarActiveTexture);
 		}
 		if (levelScore >= 30 && levelScore < 50)
 		{
-			GUI.DrawTexture(new Rect(0.07f * (float)itemWidth, 0.19f * (float)itemHeight, 0.3f * (float)itemWidth, 0.3f * (float)itemHeight), StarActiveTexture);
-			GUI.DrawTexture(new Rect(0.37f * (float)itemWidth, 0.23f * (float)itemHeight, 0.3f * (float)itemWidth, 0.3f * (float)itemHeight), StarActiveTexture);
-			GUI.DrawTexture(new Rect(0.65f * (float)itemWidth, 0.19f * (float)itemHeight, 0.3f * (float)itemWidth, 0.3f * (float)itemHeight), StarTexture);
+			GUI.DrawTexture(new Rect(0.07f * itemWidth, 0.19f * itemHeight, 0.3f * itemWidth, 0.3f * itemHeight), StarActiveTexture);
+			GUI.DrawTexture(new Rect(0.37f * itemWidth, 0.23f * itemHeight, 0.3f * itemWidth, 0.3f * itemHeight), StarActiveTexture);
+			GUI.DrawTexture(new Rect(0.65f * itemWidth, 0.19f * itemHeight, 0.3f * itemWidth, 0.3f * itemHeight), StarTexture);
 		}
 		if (levelScore >= 10 && levelScore < 30)
 		{
-			GUI.DrawTexture(new Rect(0.07f * (float)itemWidth, 0.19f * (float)itemHeight, 0.3f * (float)itemWidth, 0.3f * (float)itemHeight), StarActiveTexture);
-			GUI.DrawTexture(new Rect(0.37f * (float)itemWidth, 0.23f * (float)itemHeight, 0.3f * (float)itemWidth, 0.3f * (float)itemHeight), StarTexture);
-			GUI.DrawTexture(new Rect(0.65f * (float)itemWidth, 0.19f * (float)itemHeight, 0.3f * (float)itemWidth, 0.3f * (float)itemHeight), StarTexture);
+			GUI.DrawTexture(new Rect(0.07f * itemWidth, 0.19f * itemHeight, 0.3f * itemWidth, 0.3f * itemHeight), StarActiveTexture);
+			GUI.DrawTexture(new Rect(0.37f * itemWidth, 0.23f * itemHeight, 0.3f * itemWidth, 0.3f * itemHeight), StarTexture);
+			GUI.DrawTexture(new Rect(0.65f * itemWidth, 0.19f * itemHeight, 0.3f * itemWidth, 0.3f * itemHeight), StarTexture);
 		}
 		if (levelScore < 10)
 		{
-			GUI.DrawTexture(new Rect(0.07f * (float)itemWidth, 0.19f * (float)itemHeight, 0.3f * (float)itemWidth, 0.3f * (float)itemHeight), StarTexture);
-			GUI.DrawTexture(new Rect(0.37f * (float)itemWidth, 0.23f * (float)itemHeight, 0.3f * (float)itemWidth, 0.3f * (float)itemHeight), StarTexture);
-			GUI.DrawTexture(new Rect(0.65f * (float)itemWidth, 0.19f * (float)itemHeight, 0.3f * (float)itemWidth, 0.3f * (float)itemHeight), StarTexture);
+			GUI.DrawTexture(new Rect(0.07f * itemWidth, 0.19f * itemHeight, 0.3f * itemWidth, 0.3f * itemHeight), StarTexture);
+			GUI.DrawTexture(new Rect(0.37f * itemWidth, 0.23f * itemHeight, 0.3f * itemWidth, 0.3f * itemHeight), StarTexture);
+			GUI.DrawTexture(new Rect(0.65f * itemWidth, 0.19f * itemHeight, 0.3f * itemWidth, 0.3f * itemHeight), StarTexture);
 		}
 		GUI.EndGroup();
 	}
 
-	public virtual global::System.Collections.IEnumerator startLevel(int level)
+	public virtual IEnumerator startLevel(int level)
 	{
 		asyncOperation = Application.LoadLevelAsync(level);
 		while (!asyncOperation.isDone)
@@ -203,9 +204,5 @@ public class LevelsMenuScript : MonoBehaviour
 	public virtual int GetFontSize(int Ratio)
 	{
 		return Mathf.Min(Screen.width, Screen.height) / Ratio;
-	}
-
-	public virtual void Main()
-	{
 	}
 }

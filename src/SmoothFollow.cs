@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 [Serializable]
@@ -61,7 +62,7 @@ public class SmoothFollow : MonoBehaviour
 	public virtual void Start()
 	{
 		countDown = true;
-		for (int i = 0; i < ((global::System.Array)Levels).Length; i++)
+		for (int i = 0; i < Levels.Length; i++)
 		{
 			if (i == GameManager.activeLevelIndex)
 			{
@@ -75,34 +76,34 @@ public class SmoothFollow : MonoBehaviour
 		audio0 = (AudioClip)Resources.Load("1");
 		audio2 = (AudioClip)Resources.Load("3");
 		audio3 = (AudioClip)Resources.Load("4");
-		countDownPos = new Rect((float)Screen.width * 0.25f, (float)Screen.height * 0.2f, (float)Screen.width * 0.5f, (float)Screen.height * 0.3f);
-		int trackIndex = (int)UnityEngine.Random.Range((float)0f, (float)3f);
-		((Component)this).audio.volume = 0.8f;
+		countDownPos = new Rect(Screen.width * 0.25f, Screen.height * 0.2f, Screen.width * 0.5f, Screen.height * 0.3f);
+		int trackIndex = (int)UnityEngine.Random.Range(0f, 3f);
+		audio.volume = 0.8f;
 		switch (trackIndex)
 		{
 		case 0:
-			((Component)this).audio.loop = true;
-			((Component)this).audio.clip = audio0;
-			((Component)this).audio.Play();
+			audio.loop = true;
+			audio.clip = audio0;
+			audio.Play();
 			break;
 		case 1:
-			((Component)this).audio.loop = true;
-			((Component)this).audio.clip = audio2;
-			((Component)this).audio.Play();
+			audio.loop = true;
+			audio.clip = audio2;
+			audio.Play();
 			break;
 		case 2:
-			((Component)this).audio.loop = true;
-			((Component)this).audio.clip = audio3;
-			((Component)this).audio.Play();
+			audio.loop = true;
+			audio.clip = audio3;
+			audio.Play();
 			break;
 		}
 		instantiateAis();
-		startingPosition = global::UnityEngine.GameObject.Find("start").transform.position;
+		startingPosition = GameObject.Find("start").transform.position;
 		selectBike();
-		((AIBike_Script)((Component)selected_bike).GetComponent(typeof(AIBike_Script))).enabled = false;
-		((Component)selected_bike).tag = "player_bike";
+		((AIBike_Script)selected_bike.GetComponent(typeof(AIBike_Script))).enabled = false;
+		selected_bike.tag = "player_bike";
 		print("race type: " + GameManager.raceModesType);
-		fuelPump = global::UnityEngine.GameObject.Find("FuelPoint");
+		fuelPump = GameObject.Find("FuelPoint");
 		if (GameManager.raceModesType != "Laps" && GameManager.raceType != "single")
 		{
 			fuelPump.active = false;
@@ -119,22 +120,22 @@ public class SmoothFollow : MonoBehaviour
 		adjustAngleWithLevel();
 		if (GameManager.selected_bike == "HayabusaBike")
 		{
-			selected_bike = ((GameObject)UnityEngine.Object.Instantiate(player_bikes[0], startingPosition, global::UnityEngine.Quaternion.Euler((float)0, (float)mAngle, (float)0))).transform;
+			selected_bike = ((GameObject)UnityEngine.Object.Instantiate(player_bikes[0], startingPosition, Quaternion.Euler(0f, mAngle, 0f))).transform;
 			return;
 		}
 		if (GameManager.selected_bike == "HarleyVRodDef")
 		{
-			selected_bike = ((GameObject)UnityEngine.Object.Instantiate(player_bikes[1], startingPosition, global::UnityEngine.Quaternion.Euler((float)0, (float)mAngle, (float)0))).transform;
+			selected_bike = ((GameObject)UnityEngine.Object.Instantiate(player_bikes[1], startingPosition, Quaternion.Euler(0f, mAngle, 0f))).transform;
 			return;
 		}
 		if (GameManager.selected_bike == "HarleyVRodRed")
 		{
-			selected_bike = ((GameObject)UnityEngine.Object.Instantiate(player_bikes[2], startingPosition, global::UnityEngine.Quaternion.Euler((float)0, (float)mAngle, (float)0))).transform;
+			selected_bike = ((GameObject)UnityEngine.Object.Instantiate(player_bikes[2], startingPosition, Quaternion.Euler(0f, mAngle, 0f))).transform;
 			return;
 		}
 		if (GameManager.selected_bike == "HayabusaBikeBlue")
 		{
-			selected_bike = ((GameObject)UnityEngine.Object.Instantiate(player_bikes[3], startingPosition, global::UnityEngine.Quaternion.Euler((float)0, (float)mAngle, (float)0))).transform;
+			selected_bike = ((GameObject)UnityEngine.Object.Instantiate(player_bikes[3], startingPosition, Quaternion.Euler(0f, mAngle, 0f))).transform;
 		}
 	}
 
@@ -209,7 +210,7 @@ public class SmoothFollow : MonoBehaviour
 	public virtual void activateLevel()
 	{
 		Levels[GameManager.activeLevelIndex].SetActive(true);
-		for (int i = 0; i < ((global::System.Array)Levels).Length; i++)
+		for (int i = 0; i < Levels.Length; i++)
 		{
 			if (GameManager.activeLevelIndex == i)
 			{
@@ -228,18 +229,18 @@ public class SmoothFollow : MonoBehaviour
 			{
 				adjustAngleWithLevel();
 				string aiName = i.ToString();
-				Vector3 position = global::UnityEngine.GameObject.Find(aiName).transform.position;
-				AIs[i] = ((GameObject)UnityEngine.Object.Instantiate(AIBikes[i], position, global::UnityEngine.Quaternion.Euler((float)0, (float)mAngle, (float)0))).transform;
-				((PlayerBike_Script)((Component)AIs[i]).GetComponent(typeof(PlayerBike_Script))).enabled = false;
-				((Component)AIs[i]).tag = "ai_bike";
+				Vector3 position = GameObject.Find(aiName).transform.position;
+				AIs[i] = ((GameObject)UnityEngine.Object.Instantiate(AIBikes[i], position, Quaternion.Euler(0f, mAngle, 0f))).transform;
+				((PlayerBike_Script)AIs[i].GetComponent(typeof(PlayerBike_Script))).enabled = false;
+				AIs[i].tag = "ai_bike";
 			}
 		}
 	}
 
-	public virtual global::System.Collections.IEnumerator resetAudioVolume()
+	public virtual IEnumerator resetAudioVolume()
 	{
 		yield return new WaitForSeconds(1.828f);
-		((Component)this).audio.volume = 0.6f;
+		audio.volume = 0.6f;
 		GameManager.coinPicked = false;
 	}
 
@@ -251,36 +252,36 @@ public class SmoothFollow : MonoBehaviour
 		}
 		if (GameManager.coinPicked || GameManager.bikeCrashed)
 		{
-			((Component)this).audio.volume = 0.2f;
+			audio.volume = 0.2f;
 			StartCoroutine_Auto(resetAudioVolume());
 		}
 		if (GameManager.gameStopped)
 		{
-			((Component)this).audio.mute = true;
+			audio.mute = true;
 		}
 		else
 		{
-			((Component)this).audio.mute = false;
+			audio.mute = false;
 		}
 		float targetRotation = target.eulerAngles.y;
 		float targetHeight = target.position.y + height;
-		float currentRotation = ((Component)this).transform.eulerAngles.y;
-		float currentHeight = ((Component)this).transform.position.y;
+		float currentRotation = transform.eulerAngles.y;
+		float currentHeight = transform.position.y;
 		currentRotation = Mathf.LerpAngle(currentRotation, targetRotation, rotationDamping * Time.deltaTime);
 		currentHeight = Mathf.Lerp(currentHeight, targetHeight, heightDamping * Time.deltaTime);
-		Quaternion rotation = global::UnityEngine.Quaternion.Euler((float)0, currentRotation, (float)0);
-		((Component)this).transform.position = target.position;
-		((Component)this).transform.position = ((Component)this).transform.position - rotation * global::UnityEngine.Vector3.forward * distance;
-		Vector3 position = ((Component)this).transform.position;
+		Quaternion rotation = Quaternion.Euler(0f, currentRotation, 0f);
+		transform.position = target.position;
+		transform.position = transform.position - rotation * Vector3.forward * distance;
+		Vector3 position = transform.position;
 		position.y = currentHeight;
-		((Component)this).transform.position = position;
-		((Component)this).transform.LookAt(target);
+		transform.position = position;
+		transform.LookAt(target);
 	}
 
 	public virtual void OnGUI()
 	{
 		count = Time.timeSinceLevelLoad;
-		if ((float)Time.timeScale != 0f)
+		if (Time.timeScale != 0f)
 		{
 			if (!(count < 0f) && !(count >= 1f))
 			{
@@ -291,7 +292,7 @@ public class SmoothFollow : MonoBehaviour
 						target = AIs[0];
 					}
 				}
-				catch (global::System.Exception ex)
+				catch (Exception ex)
 				{
 					print(ex.Message);
 				}
@@ -306,7 +307,7 @@ public class SmoothFollow : MonoBehaviour
 						target = AIs[1];
 					}
 				}
-				catch (global::System.Exception ex)
+				catch (Exception ex)
 				{
 					print(ex.Message);
 				}
@@ -321,7 +322,7 @@ public class SmoothFollow : MonoBehaviour
 						target = AIs[2];
 					}
 				}
-				catch (global::System.Exception ex)
+				catch (Exception ex)
 				{
 					print(ex.Message);
 				}
@@ -336,7 +337,7 @@ public class SmoothFollow : MonoBehaviour
 						target = AIs[3];
 					}
 				}
-				catch (global::System.Exception ex)
+				catch (Exception ex)
 				{
 					print(ex.Message);
 				}
@@ -344,7 +345,7 @@ public class SmoothFollow : MonoBehaviour
 			}
 			if (!(count < 4f) && !(count >= 5f))
 			{
-				target = global::UnityEngine.GameObject.FindGameObjectWithTag("player_bike").transform;
+				target = GameObject.FindGameObjectWithTag("player_bike").transform;
 				GUI.Label(countDownPos, "GO", FontStyleObj);
 			}
 			if (!(count < 4f))
@@ -352,9 +353,5 @@ public class SmoothFollow : MonoBehaviour
 				countDown = false;
 			}
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -76,7 +76,7 @@ public class AIBikeController : MonoBehaviour {
 
                 GameObject[] Bikes = GameObject.FindGameObjectsWithTag(GameManager.ai_bike_tag);
 
-                bool cond = false;
+                bool tooClose = false;
 
                 // A spawn point within 5 units of any rival is dropped, and the next frame tries
                 // again.
@@ -84,11 +84,11 @@ public class AIBikeController : MonoBehaviour {
                 {
                     if (Vector3.Distance(Bikes[i].transform.position, InsPosition) < 5)
                     {
-                        cond = true;
+                        tooClose = true;
                     }
                 }
 
-                if (!cond)
+                if (!tooClose)
                 {
                     GameObject bike = Instantiate(AIBikes[aiBikeIndex], InsPosition, Quaternion.identity) as GameObject;
                     bike.tag = GameManager.ai_bike_tag;

@@ -34,7 +34,7 @@ public class AISingle : MonoBehaviour {
             gameObject.GetComponent<AISingle>().enabled = false;
         }
 
-        mPlayer = GameObject.FindGameObjectWithTag("player_bike");
+        mPlayer = GameObject.FindGameObjectWithTag(GameManager.race_bike_tag);
     }
 
     void Update () {

@@ -7,7 +7,7 @@ public class DiceHandler : MonoBehaviour {
     float rotate_z;
     public GameObject particle;
 
-    Transform target;
+    Transform effect;
     bool collision_detected;
 
     Vector3 pos;
@@ -37,11 +37,11 @@ public class DiceHandler : MonoBehaviour {
         if (other.tag==GameManager.race_bike_tag)
         {
             // The effect spawns where the die was last frame, and it is removed after 1.5 seconds.
-            target = (Instantiate(particle, pos, Quaternion.Euler(0f, mAngle, 0f)) as GameObject).transform;
+            effect = (Instantiate(particle, pos, Quaternion.Euler(0f, mAngle, 0f)) as GameObject).transform;
             collision_detected = true;
             GameManager.level_gold_coins_collected++;
             Destroy(transform.gameObject);
-            Destroy(target.gameObject,1.5f);
+            Destroy(effect.gameObject,1.5f);
         }
     }
 }

@@ -28,7 +28,7 @@ public class PlayerBike_Script : MonoBehaviour
     public static float bikeFuel = 116f;
     bool isAcc;
     bool isBrake;
-    float GetAxisV;
+    float throttle;
 
     public bool rendererActive;
     public bool brakerOn = true;
@@ -313,7 +313,6 @@ public class PlayerBike_Script : MonoBehaviour
 
     public virtual void MoveBike()
     {
-        int forwd = 0;
         BackWheel.brakeTorque = 0;
         FrontWheel.brakeTorque = 0;
         rigidbody.drag = rigidbody.velocity.magnitude / 250;
@@ -336,29 +335,29 @@ public class PlayerBike_Script : MonoBehaviour
 
         if (bikeSpeed < maxBikeSpeed)
         {
-            if ((Application.loadedLevelName == "SingleRace") && (GetAxisV < 0))
+            if ((Application.loadedLevelName == "SingleRace") && (throttle < 0))
             {
             //do nothing
             }
           else
             {
-                if ((bikeSpeed < maxAutoSpeed) || (GetAxisV > 0))
+                if ((bikeSpeed < maxAutoSpeed) || (throttle > 0))
                 {
                        if (isBrake == false)
                        {
-                         GetAxisV += 1f;
+                         throttle += 1f;
 
-                         if (GetAxisV > 3f)
-                           GetAxisV = 3f;
+                         if (throttle > 3f)
+                           throttle = 3f;
                        }
                 }
 
-                BackWheel.motorTorque = (EngineTorque / GearRatio[CurrentGear]) * GetAxisV; 
+                BackWheel.motorTorque = (EngineTorque / GearRatio[CurrentGear]) * throttle; 
             }
         }
         else
         {
-            motor_torque = forwd;
+            motor_torque = 0;
             BackWheel.motorTorque = 0;
         }
 
@@ -369,14 +368,14 @@ public class PlayerBike_Script : MonoBehaviour
             if (accPos.Contains(accPos2))
             {
                 isAcc = true;
-                GetAxisV = 1.5f;
+                throttle = 1.5f;
                 rendererActive = true;
             }
         }
         else
         {
             isAcc = false;
-            GetAxisV = 0f; 
+            throttle = 0f; 
             rendererActive = false;
         }
 
@@ -688,7 +687,7 @@ public class PlayerBike_Script : MonoBehaviour
 
     public virtual void NavigateTowardsWaypoint()
     {
-        RelativeWaypointPosition = this.transform.InverseTransformPoint(new Vector3(waypoints[currentWaypoint].position.x, this.transform.position.y, waypoints[currentWaypoint].position.z)); ;
+        RelativeWaypointPosition = this.transform.InverseTransformPoint(new Vector3(waypoints[currentWaypoint].position.x, this.transform.position.y, waypoints[currentWaypoint].position.z));
 
         if (RelativeWaypointPosition.magnitude < 100 && currentWaypoint < waypoints.Length - 1)
             currentWaypoint += 1;

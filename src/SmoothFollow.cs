@@ -101,7 +101,7 @@ public class SmoothFollow : MonoBehaviour
 		startingPosition = GameObject.Find("start").transform.position;
 		selectBike();
 		((AIBike_Script)selected_bike.GetComponent(typeof(AIBike_Script))).enabled = false;
-		selected_bike.tag = "player_bike";
+		selected_bike.tag = GameManager.race_bike_tag;
 		print("race type: " + GameManager.raceModesType);
 		fuelPump = GameObject.Find("FuelPoint");
 		if (GameManager.raceModesType != "Laps" && GameManager.raceType != "single")
@@ -228,11 +228,10 @@ public class SmoothFollow : MonoBehaviour
 			for (int i = 0; i < AIs.Length; i++)
 			{
 				adjustAngleWithLevel();
-				string aiName = i.ToString();
-				Vector3 position = GameObject.Find(aiName).transform.position;
+				Vector3 position = GameObject.Find(i.ToString()).transform.position;
 				AIs[i] = ((GameObject)UnityEngine.Object.Instantiate(AIBikes[i], position, Quaternion.Euler(0f, mAngle, 0f))).transform;
 				((PlayerBike_Script)AIs[i].GetComponent(typeof(PlayerBike_Script))).enabled = false;
-				AIs[i].tag = "ai_bike";
+				AIs[i].tag = GameManager.ai_bike_tag;
 			}
 		}
 	}
@@ -345,7 +344,7 @@ public class SmoothFollow : MonoBehaviour
 			}
 			if (!(count < 4f) && !(count >= 5f))
 			{
-				target = GameObject.FindGameObjectWithTag("player_bike").transform;
+				target = GameObject.FindGameObjectWithTag(GameManager.race_bike_tag).transform;
 				GUI.Label(countDownPos, "GO", FontStyleObj);
 			}
 			if (!(count < 4f))

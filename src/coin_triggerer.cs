@@ -21,7 +21,7 @@ public class coin_triggerer : MonoBehaviour {
     public int coin_vertical_move = 50;
     private int coinSpeed = 100;
 
-    private Vector3 cointTargetPos;
+    private Vector3 coinTargetPos;
     private Vector2 scorePos;
     private Vector2 scoreTargetPos;
 
@@ -43,7 +43,7 @@ public class coin_triggerer : MonoBehaviour {
 
         if (collision_detected)
         {
-            transform.position = Vector3.MoveTowards(transform.position, cointTargetPos, coinSpeed * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, coinTargetPos, coinSpeed * Time.deltaTime);
         }
     }
 
@@ -53,7 +53,7 @@ public class coin_triggerer : MonoBehaviour {
         {
             player_bike = other.gameObject;
             // The target is fixed at pickup: 100 units above and 100 behind the bike.
-            cointTargetPos=new Vector3(player_bike.transform.position.x,player_bike.transform.position.y+100,player_bike.transform.position.z-100);
+            coinTargetPos=new Vector3(player_bike.transform.position.x,player_bike.transform.position.y+100,player_bike.transform.position.z-100);
             collision_detected = true;
             GameManager.level_specific_coins_collected++;
             audio.loop = true;
@@ -71,7 +71,6 @@ public class coin_triggerer : MonoBehaviour {
     {
         if (collision_detected)
         {
-            float y = Screen.height - transform.position.y - Screen.height * 0.5f;
             // Skips the label while paused (timeScale 0).
             if (Time.timeScale != 0)
             {

@@ -13,7 +13,7 @@ public class trackController : MonoBehaviour {
     private GameObject playerBike;
     public GameObject coinsPrefab;
     public GameObject diePrefab;
-    private GameObject[] coinsCounter;
+    private GameObject[] coins;
 
     private bool Track1Placed = false;
     private bool Track2Placed = false;
@@ -53,18 +53,18 @@ public class trackController : MonoBehaviour {
 
         if (playerFound)
         {
-            coinsCounter = GameObject.FindGameObjectsWithTag("coins");
+            coins = GameObject.FindGameObjectsWithTag("coins");
             // Below three coins, one coin is added per frame until three exist again.
-            if (coinsCounter.Length < 3)
+            if (coins.Length < 3)
             {
                 instantiateCoins();
             }
-            for (int i = 0; i < coinsCounter.Length; i++)
+            for (int i = 0; i < coins.Length; i++)
             {
                 // Coins more than 20 units behind the player are destroyed.
-                if (coinsCounter[i].transform.position.z < playerBike.transform.position.z - 20)
+                if (coins[i].transform.position.z < playerBike.transform.position.z - 20)
                 {
-                    Destroy(coinsCounter[i]);
+                    Destroy(coins[i]);
                 }
             }
 
@@ -152,11 +152,11 @@ public class trackController : MonoBehaviour {
 
         if (playerFound)
         {
-            // With two or more coins, the new one follows coinsCounter[1]. Otherwise it goes ahead
+            // With two or more coins, the new one follows coins[1]. Otherwise it goes ahead
             // of the player. x always follows HighwayTrack1.
-            if (coinsCounter.Length > 1)
+            if (coins.Length > 1)
             {
-                Vector3 pos = new Vector3(HighwayTrack1.transform.position.x, playerBike.transform.position.y + 1.75f, coinsCounter[1].transform.position.z + increment);
+                Vector3 pos = new Vector3(HighwayTrack1.transform.position.x, playerBike.transform.position.y + 1.75f, coins[1].transform.position.z + increment);
                 Instantiate(coinsPrefab, pos, Quaternion.Euler(new Vector3(0, 90, 0)));
             }
             else
@@ -169,9 +169,9 @@ public class trackController : MonoBehaviour {
 
     private void instantiateDie()
     {
-            // Reads coinsCounter[1], so at least two coins must have been found this frame. The
+            // Reads coins[1], so at least two coins must have been found this frame. The
             // die lands 175 past that coin.
-            Vector3 pos = new Vector3(playerBike.transform.position.x, 0.6f, coinsCounter[1].transform.position.z + 175f);
+            Vector3 pos = new Vector3(playerBike.transform.position.x, 0.6f, coins[1].transform.position.z + 175f);
             Instantiate(diePrefab, pos, Quaternion.Euler(new Vector3(0, 90, 0)));
     }
 
